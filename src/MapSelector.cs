@@ -54,7 +54,7 @@ public class MapSelector : MonoBehaviour {
             else
             {
                 Menu.startracetexture.enabled = false;
-                tounlock.GetComponent<TextMesh>().text = "Beat " + System.Convert.ToString(maps[index].to_unlock_next) + " to unlock!";
+                tounlock.GetComponent<TextMesh>().text = "Beat " + System.Convert.ToString(maps[index - 1].to_unlock_next) + " to unlock!";
                 tounlock.SetActive(true);
             }
        }
