@@ -119,6 +119,7 @@ public class ScoreListener : MonoBehaviour {
 
     public void RoundOver()
     {
+        ShowAd();
     }
 
 	// Update is called once per frame
@@ -197,7 +198,7 @@ public class ScoreListener : MonoBehaviour {
                 });
             }
             PlayerPrefs.Save();
-            RoundOver();
+            roundover.Round_Over();
            
         }
        
