@@ -77,7 +77,7 @@ public static class Scenes
         Material Paint(string name) => new Material { name = name };
         var roadster = new CarInstantiate.Cars { name = "Roadster", price = 10000, hp = 300, nm = 400, weight = 1250, colorindex = 1, colorindex_rim = 2,
             material_ = Paint("roadster"), material_rim = Paint("roadster rim") };
-        var coupe = new CarInstantiate.Cars { name = "Coupe", price = 30000, hp = 420, nm = 500, weight = 1400, colorindex = 0, colorindex_rim = 2,
+        var coupe = new CarInstantiate.Cars { name = "Coupe", price = 30000, hp = 420, nm = 500, weight = 1400, colorindex = 2, colorindex_rim = 1,
             material_ = Paint("coupe"), material_rim = Paint("coupe rim") };
         foreach (var car in new[] { roadster, coupe })
         {

@@ -180,6 +180,18 @@ public class GameTests
         Assert.Equal((false, true), (cars[0].active, cars[1].active));
     }
 
+    [Fact]
+    public void TrackSpawnsTheSavedCarAndCountsDownToZero()
+    {
+        PlayerPrefs.SetInt("selectedcar", 1);
+        Open(Scenes.Tracks[0]);
+        var spawner = Find<CarSpawner>();
+        Run(2.5f);
+        Assert.Equal(("Coupe", 18), (spawner.car.name, spawner.countdown));
+        Run(20);
+        Assert.Equal(0, spawner.countdown);
+    }
+
     static ScoreListener Race(float slip, float kmh, float seconds, bool collision = false)
     {
         var sound = Find<CarSpawner>().car.GetComponent<SoundController>();
