@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-    static T Find<T>() where T : Component => UnityEngine.Object.FindObjectOfType(typeof(T)) as T;
+    public static T Find<T>() where T : Component => UnityEngine.Object.FindObjectOfType(typeof(T)) as T;
 
     /// <summary>A tap at this point: the touch begins one frame and ends the next.</summary>
     static void Tap(Vector2 point)
@@ -23,11 +23,11 @@ public static class Program
     }
 
     /// <summary>What the car's physics would report while driving: slip score, speed and collision.</summary>
-    static void Drive(float seconds, float slip, float kmh, bool collision = false)
+    public static void Drive(float seconds, float slip, float kmh, bool collision = false)
     {
+        var sound = Find<SoundController>();
         for (float t = 0; t < seconds; t += 0.02f)
         {
-            var sound = Find<SoundController>();
             sound.score = slip;
             sound.collision = collision;
             sound.carController.veloKmh = kmh;

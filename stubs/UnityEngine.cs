@@ -379,7 +379,7 @@ namespace UnityEngine
             foreach (var i in invokes.ToList())
                 for (; i.due <= time && invokes.Contains(i); i.due += i.rate)
                 {
-                    if (i.target.gameObject.components.Contains(i.target) && objects.Contains(i.target.gameObject)) Call(i.target, i.method);
+                    if (InScene(i.target)) Call(i.target, i.method);
                     else invokes.Remove(i);
                 }
             if (pending != null)
@@ -397,7 +397,9 @@ namespace UnityEngine
 
         static List<Behaviour> Live() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Behaviour>().Where(b => b.enabled).ToList();
 
-        static bool Alive(Behaviour b) => b.enabled && b.gameObject.components.Contains(b) && objects.Contains(b.gameObject) && b.gameObject.activeInHierarchy;
+        static bool Alive(Behaviour b) => b.enabled && InScene(b) && b.gameObject.activeInHierarchy;
+
+        static bool InScene(Component c) => c.gameObject.components.Contains(c) && objects.Contains(c.gameObject);
 
         static void Call(Component c, string method) =>
             c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null)?.Invoke(c, null);

@@ -3,6 +3,7 @@ using ChartboostSDK;
 using GooglePlayGames;
 using UnityEngine;
 using Xunit;
+using static Program;
 
 // The engine stand-in keeps the scene, PlayerPrefs and time in static state.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -15,8 +16,6 @@ public class GameTests
         Host.Reset();
         Scenes.Register();
     }
-
-    static T Find<T>() where T : Component => UnityEngine.Object.FindObjectOfType(typeof(T)) as T;
 
     static void Open(string scene)
     {
@@ -194,11 +193,7 @@ public class GameTests
 
     static ScoreListener Race(float slip, float kmh, float seconds, bool collision = false)
     {
-        var sound = Find<CarSpawner>().car.GetComponent<SoundController>();
-        sound.score = slip;
-        sound.carController.veloKmh = kmh;
-        sound.collision = collision;
-        Run(seconds);
+        Drive(seconds, slip, kmh, collision);
         return Find<ScoreListener>();
     }
 
