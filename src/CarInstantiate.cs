@@ -87,7 +87,7 @@ public class CarInstantiate : MonoBehaviour {
         carcolor = FindObjectOfType(typeof(CarColor)) as CarColor;
 
         // The prefab comes from carprefab[index], so index must stay within the array; Nextcar and
-        // Previouscar change it without any bounds check.
+        // Previouscar do nothing at its last and first car.
         car = (GameObject)Instantiate(carprefab[index].model, carspawner.position, carspawner.rotation);
         dashboard = GameObject.Find("DashBoard");
         driver = GameObject.Find("Driver");
@@ -182,6 +182,10 @@ public class CarInstantiate : MonoBehaviour {
 
     public void Nextcar()
     {
+        if (index >= carprefab.Length - 1)
+        {
+            return;
+        }
         index ++;
         Destroy(car);
         Instantiat();
@@ -190,6 +194,10 @@ public class CarInstantiate : MonoBehaviour {
 
     public void Previouscar()
     {
+        if (index <= 0)
+        {
+            return;
+        }
         index --;
         Destroy(car);
         Instantiat();

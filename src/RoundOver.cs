@@ -103,6 +103,7 @@ public class RoundOver : MonoBehaviour {
             roundover.SetActive(true);
             Destroy(dashboard);
             Destroy(GameObject.Find("Pause Menu"));
+            overallscore = scorelistener.overall;
             // The prize shown is one tenth of the score, truncated, so 2345 points pays $234. This
             // matches the amount ScoreListener adds to Money.
             yourprizeint = (int)(overallscore/10);

@@ -179,6 +179,7 @@ public class ScoreListener : MonoBehaviour {
         if (!final_add && carspawner.countdown == 0)
         {
             overall += currentscore;
+            currentscore = 0;
             final_add = true;
             // The round pays a tenth of the final score into the saved balance.
             PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") + (int)(overall / 10)); 

@@ -89,12 +89,16 @@ public class GameTests
         Host.Frame(0.02f);
         Assert.True(GameObject.Find("wheelRR/wheel1").renderer.enabled);
 
+        garage.Nextcar();
+        Assert.Equal(("Coupe", 1), (garage.car.name, garage.index));
         garage.Previouscar();
         Assert.Equal(("Roadster", 1), (garage.car.name, PlayerPrefs.GetInt("selectedcar")));
         garage.Nextcar();
         PlayerPrefs.SetInt("0carpurchased", 1);
         garage.Previouscar();
         Assert.Equal(("Roadster", true, 0), (garage.car.name, garage.carprefab[0].purchased, PlayerPrefs.GetInt("selectedcar")));
+        garage.Previouscar();
+        Assert.Equal(("Roadster", 0), (garage.car.name, garage.index));
     }
 
     [Fact]
@@ -244,6 +248,14 @@ public class GameTests
 
         round = EndRound(1500);
         Assert.Equal((1500, 1500L, "1500"), (PlayerPrefs.GetInt(Scenes.Tracks[0] + "highscore"), platform.reported["board_" + Scenes.Tracks[0]], round.highestscore.text));
+
+        Open(Scenes.Tracks[0]);
+        Find<CarSpawner>().countdown = 100;
+        Drive(2, 3, 60);
+        Find<CarSpawner>().countdown = 0;
+        Drive(0.02f, 3, 60);
+        round = Find<RoundOver>();
+        Assert.Equal(("50", "$5", 319), (round.myscore.text, round.prize.text, PlayerPrefs.GetInt("Money")));
     }
 
     [Fact]
