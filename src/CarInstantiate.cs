@@ -172,7 +172,7 @@ public class CarInstantiate : MonoBehaviour {
 
         // hp * nm is integer arithmetic before the division, so 300 hp and 400 nm give 120000 /
         // 120 = 1000.
-        carprefab[index].performance = System.Convert.ToInt32((carprefab[index].hp * carprefab[index].nm) / 120);
+        carprefab[index].performance = (carprefab[index].hp * carprefab[index].nm) / 120;
         // handling = performance / weight * 1000, e.g. 1000 / 1250 kg * 1000 = 800. A weight of
         // zero divides by zero.
         carprefab[index].handling = System.Convert.ToInt32(carprefab[index].performance / carprefab[index].weight * 1000);

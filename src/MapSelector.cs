@@ -36,7 +36,7 @@ public class MapSelector : MonoBehaviour {
         mapname.text = maps[index].map_name;
         // High scores are saved under "<scene_name>highscore" and read as 0 if the track has never
         // been played.
-        highscore.text = System.Convert.ToString(PlayerPrefs.GetInt(System.Convert.ToString(maps[index].scene_name) + "highscore"));
+        highscore.text = System.Convert.ToString(PlayerPrefs.GetInt(maps[index].scene_name + "highscore"));
 
     }
 
@@ -85,7 +85,7 @@ public class MapSelector : MonoBehaviour {
             // Unlocking happens only while moving forward, so a map becomes available once the
             // player steps past the map before it with that map's high score at or above its
             // to_unlock_next.
-            if (PlayerPrefs.GetInt(System.Convert.ToString(maps[index].scene_name) + "highscore") >= maps[index].to_unlock_next && index <= maps.Length-1)
+            if (PlayerPrefs.GetInt(maps[index].scene_name + "highscore") >= maps[index].to_unlock_next && index <= maps.Length-1)
             {
                 maps[index + 1].available = true;
             }
@@ -93,7 +93,7 @@ public class MapSelector : MonoBehaviour {
 
             mapmaterial.mainTexture = maps[index].picture_of_map;
             mapname.text = maps[index].map_name;
-            highscore.text = System.Convert.ToString(PlayerPrefs.GetInt(System.Convert.ToString(maps[index].scene_name) + "highscore"));
+            highscore.text = System.Convert.ToString(PlayerPrefs.GetInt(maps[index].scene_name + "highscore"));
 
 
         }
@@ -120,7 +120,7 @@ public class MapSelector : MonoBehaviour {
                 index--;
                 mapmaterial.mainTexture = maps[index].picture_of_map;
                 mapname.text = maps[index].map_name;
-                highscore.text = System.Convert.ToString(PlayerPrefs.GetInt(System.Convert.ToString(maps[index].scene_name) + "highscore"));
+                highscore.text = System.Convert.ToString(PlayerPrefs.GetInt(maps[index].scene_name + "highscore"));
                 
 
             
